@@ -89,14 +89,15 @@ public class DialogBet : Singleton<DialogBet>
         Singleton<BettingManager>.Instance.OnBetResult.AddListener(OnBetResult);
         Singleton<BettingManager>.Instance.OnBetPositionUpdate.AddListener(CheckBetAreaStatus);
 
-        // Fill every part once now instead of waiting for the first BettingManager event.
+        // Opened first so a new round's stake is set, then every part is filled once now instead
+        // of waiting for the first BettingManager event.
+        Singleton<BettingManager>.Instance.PlayerOpen();
         UpdateCountDown();
         CheckBetAreaStatus();
         UpdateBetArea();
         UpdateHistory();
         UpdateLastWin();
         UpdateLimit();
-        Singleton<BettingManager>.Instance.PlayerOpen();
     }
 
     private void InitUI(bool isChinese)

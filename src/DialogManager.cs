@@ -324,11 +324,11 @@ public class DialogManager : Singleton<DialogManager>
     }
 
     [SerializeField]
-    DialogFireEmployee FireEmployeeProty;
+    DialogFireConfirm FireEmployeeProty;
     public void ShowFireEmployee(int stuffID)
     {
-        DialogFireEmployee fire = Instantiate(FireEmployeeProty, transform);
-        fire.InitWithID(stuffID);
+        DialogFireConfirm fire = Instantiate(FireEmployeeProty, transform);
+        fire.InitWithParam(stuffID);
     }
 
     /// <summary>
@@ -364,7 +364,7 @@ public class DialogManager : Singleton<DialogManager>
     }
 
     [SerializeField]
-    DialogRaiseMark2 RaiseMark2Proty;
+    DialogRaiseNew RaiseMark2Proty;
     public void ShowRaiseMark2()
     {
         Instantiate(RaiseMark2Proty, transform);

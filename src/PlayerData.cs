@@ -39,6 +39,13 @@ public class PlayerData : Singleton<PlayerData>
         {
             CurrentData.rankFame = Singleton<RankManager>.Instance.CreateDefaultRank();
         }
+
+        Singleton<GameTimeLoop>.Instance.onSecondUpdate.AddListener(AutoSavePlayerFile);
+    }
+
+    private void OnDestroy()
+    {
+        Singleton<GameTimeLoop>.Instance.onSecondUpdate.RemoveListener(AutoSavePlayerFile);
     }
 
     public void InitWithID(int playerID, string playerName, string comName, bool isMale)

@@ -143,16 +143,16 @@ public class PlayerFileManager : Singleton<PlayerFileManager>
     /// </summary>
     public void ReadLatestPlayerFile()
     {
-        // Picks the first slot that is not dead in list order, not the most recent one by
-        // lastPlayTime. If every slot is dead it falls back to id 0, so callers should check
-        // IsPlayerFileExist first.
+        // Picks the living slot played most recently by lastPlayTime. If every slot is dead it
+        // falls back to id 0, so callers should check IsPlayerFileExist first.
         int lastestID = 0;
+        int lastestTime = int.MinValue;
         foreach(var info in mIndexData.data)
         {
-            if (!info.isDead)
+            if (!info.isDead && info.lastPlayTime >= lastestTime)
             {
                 lastestID = info.fileID;
-                break;
+                lastestTime = info.lastPlayTime;
             }
         }
         CreatePlayerData(lastestID);
@@ -167,10 +167,10 @@ public class PlayerFileManager : Singleton<PlayerFileManager>
     private void CreatePlayerData(int playerID, string name = "none", string comName = "none", bool isMale = true)
     {
         // Only one PlayerData exists at a time. The old one and its child managers are destroyed
-        // before the new one loads.
+        // at once, before the new one wakes and claims the singleton.
         if (CurrentPlayerData != null)
         {
-            Destroy(CurrentPlayerData.gameObject);
+            DestroyImmediate(CurrentPlayerData.gameObject);
         }
         GameObject playerObj = Instantiate(PlayerProty, transform);
         CurrentPlayerData = playerObj.GetComponent<PlayerData>();

@@ -134,9 +134,9 @@ public class Tools
         {
             string format = "{0} Year {1}.\n{2} Week";
             string year = string.Empty;
-            // The suffix follows only the last digit, so 11 becomes "11st" and 12 becomes "12nd".
+            // The suffix follows the last digit, except 11 to 13 (and 111...), which take "th".
             int y = time.year % 10;
-            if (y <= 3 && y != 0)
+            if (y <= 3 && y != 0 && time.year % 100 / 10 != 1)
             {
                 switch (y)
                 {
@@ -415,20 +415,18 @@ public class Tools
         {
             path = "file://" + path;
         }
-        // Returns the first result seen while the request is still pending, or the error if it
-        // finished before the loop ran.
+        // Waits for the read, then returns the text, or the error if it failed.
         WWW w = new WWW(path);
         while (!w.isDone)
         {
-            if (string.IsNullOrEmpty(w.error))
-            {
-                return w.text;
-            }
-            else
-            {
-                return w.error;
-            }
         }
-        return w.error;
+        if (string.IsNullOrEmpty(w.error))
+        {
+            return w.text;
+        }
+        else
+        {
+            return w.error;
+        }
     }
 }

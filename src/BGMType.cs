@@ -1,0 +1,9 @@
+/// <summary>
+/// Background music tracks.
+/// </summary>
+public enum BGMType
+{
+    Common,
+    Research,
+    Tranning
+}

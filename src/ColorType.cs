@@ -1,0 +1,14 @@
+/// <summary>
+/// Text colours used by Tools.Colored.
+/// </summary>
+public enum ColorType
+{
+    GameName,
+    CompName,
+    Money,
+    FlashMoney,
+    SaleCount,
+    Platform,
+    Fobbiden,
+    Black
+}

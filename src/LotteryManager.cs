@@ -1,0 +1,13 @@
+/// <summary>
+/// 抽奖: the daily draws.
+/// </summary>
+public class LotteryManager : Singleton<LotteryManager>
+{
+    /// <summary>
+    /// The new day's record: free draws and video draws left, joined with '-'.
+    /// </summary>
+    public string ResetLeftTime()
+    {
+        return ConstantData.LOTTERY_FREE_TIME + "-" + ConstantData.LOTTERY_VIDEO_TIME;
+    }
+}

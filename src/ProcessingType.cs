@@ -1,0 +1,9 @@
+/// <summary>
+/// What the progress screen is showing.
+/// </summary>
+public enum ProcessingType
+{
+    Making,
+    Researching,
+    Trainning
+}

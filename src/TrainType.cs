@@ -1,0 +1,9 @@
+/// <summary>
+/// Training kinds; each is an index into Stuff.Train.
+/// </summary>
+public enum TrainType
+{
+    Code,
+    Design,
+    Art
+}

@@ -1,0 +1,10 @@
+/// <summary>
+/// Why a video ad is shown.
+/// </summary>
+public enum VideoType
+{
+    None,
+    Bankrupt,
+    Boost,
+    Bet
+}
