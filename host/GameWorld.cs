@@ -137,7 +137,7 @@ public static class GameWorld
             foreach (FieldInfo f in EngineHost.SerializedFields(c.GetType()))
             {
                 bool isObject = f.FieldType == typeof(GameObject) || typeof(Component).IsAssignableFrom(f.FieldType);
-                if (!f.Name.EndsWith("Proty") || !isObject || f.GetValue(c) != null)
+                if (!f.Name.Contains("Proty") || !isObject || f.GetValue(c) != null)
                 {
                     continue;
                 }

@@ -191,7 +191,7 @@ namespace UnityEngine.UI
 
     public class Image : Graphic
     {
-        public Sprite sprite;
+        public Sprite sprite { get; set; }
         public float fillAmount = 1f;
     }
 

@@ -289,8 +289,8 @@ namespace UnityEngine
 
     public class AudioSource : Behaviour
     {
-        public AudioClip clip;
         private bool muted;
+        public AudioClip clip { get; set; }
         public bool isPlaying { get; private set; }
 
         public bool mute
