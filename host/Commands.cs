@@ -198,7 +198,16 @@ public static class Commands
             {
                 continue;
             }
-            object[] values = ps.Select((p, i) => i < args.Count ? Parse(args[i], p.ParameterType) : p.DefaultValue).ToArray();
+            object[] values;
+            try
+            {
+                values = ps.Select((p, i) => i < args.Count ? Parse(args[i], p.ParameterType) : p.DefaultValue).ToArray();
+            }
+            catch (Exception)
+            {
+                // Another overload may take these arguments.
+                continue;
+            }
             object result = m.Invoke(instance, values);
             if (m.ReturnType != typeof(void))
             {
