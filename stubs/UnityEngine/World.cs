@@ -220,11 +220,11 @@ namespace UnityEngine
                 }
                 else if (t == typeof(GameObject))
                 {
-                    value = CreateChild(c.transform, f.Name).gameObject;
+                    value = PlaceholderChild(c.transform, f.Name).gameObject;
                 }
                 else if (typeof(Component).IsAssignableFrom(t) && !t.IsAbstract)
                 {
-                    Transform child = CreateChild(c.transform, f.Name);
+                    Transform child = PlaceholderChild(c.transform, f.Name);
                     value = t.IsAssignableFrom(typeof(RectTransform)) ? child : ComponentOf(child.gameObject, t);
                 }
                 else if (t == typeof(Sprite))
@@ -241,6 +241,12 @@ namespace UnityEngine
                     f.SetValue(c, value);
                 }
             }
+        }
+
+        // Fields of the same name on one object stand for the same child.
+        static Transform PlaceholderChild(Transform parent, string name)
+        {
+            return parent.children.Find(t => t.name == name && !t.destroyed) ?? CreateChild(parent, name);
         }
 
         static Component ComponentOf(GameObject go, Type t)
