@@ -134,4 +134,22 @@ public class SaveTests
         }
         Assert.Equal(10, GameSession.Player.CurrentData.currentSC);
     }
+
+    [Fact]
+    public void ReleasedGamesAreKeptAndTheFirstAchievementIsGivenOnce()
+    {
+        using var game = new GameSession();
+        game.NewGame();
+        GameSession.Player.RelaseGame(new GameHistory() { id = 1, CommentAll = 50 });
+        Assert.Contains("txtName \"初出茅庐\"", game.Run("show DialogManager"));
+        PlayerFile data = GameSession.Player.CurrentData;
+        Assert.Equal((15, 10, 1), (data.currentSC, data.fame, data.GoodGameCount));
+        GameSession.Player.RelaseGame(new GameHistory() { id = 2, CommentAll = 10 });
+        Assert.Equal((15, 1), (data.currentSC, data.GoodGameCount));
+
+        game.Restart();
+        game.Run("call PlayerFileManager.ReadLatestPlayerFile", "wait 0.2");
+        Assert.Equal(50, Singleton<HistoryManager>.Instance.historyDict[1].CommentAll);
+        Assert.Equal(2, Singleton<HistoryManager>.Instance.historyDict.Count);
+    }
 }
