@@ -45,9 +45,10 @@ public class ConfigSaveFile : Singleton<ConfigSaveFile>
         return Application.persistentDataPath + "/" + ConstantData.JSON_CONFIG_PATH + ".json";
     }
 
-    private void SaveConfig()
+    private void SaveAndAnnounce(OnSettingChanged onChanged, bool value)
     {
         Tools.SaveFile(GetConfigPath(), JsonUtility.ToJson(Config, true));
+        onChanged.Invoke(value);
     }
 
     public bool IsChinese
@@ -56,8 +57,7 @@ public class ConfigSaveFile : Singleton<ConfigSaveFile>
         set
         {
             Config.isChinese = value;
-            SaveConfig();
-            onLanguageChanged.Invoke(value);
+            SaveAndAnnounce(onLanguageChanged, value);
         }
     }
 
@@ -67,8 +67,7 @@ public class ConfigSaveFile : Singleton<ConfigSaveFile>
         set
         {
             Config.isAudioOn = value;
-            SaveConfig();
-            onAudioChanged.Invoke(value);
+            SaveAndAnnounce(onAudioChanged, value);
         }
     }
 
@@ -78,8 +77,7 @@ public class ConfigSaveFile : Singleton<ConfigSaveFile>
         set
         {
             Config.isMusicOn = value;
-            SaveConfig();
-            onMusicChanged.Invoke(value);
+            SaveAndAnnounce(onMusicChanged, value);
         }
     }
 }

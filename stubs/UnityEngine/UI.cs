@@ -117,13 +117,16 @@ namespace UnityEngine.UI
         public Color color
         {
             get { return m_Color; }
-            set
+            set { SetDirty(ref m_Color, value); }
+        }
+
+        // A change of what is drawn marks the vertices dirty.
+        protected void SetDirty<T>(ref T field, T value)
+        {
+            if (!Equals(field, value))
             {
-                if (m_Color != value)
-                {
-                    m_Color = value;
-                    SetVerticesDirty();
-                }
+                field = value;
+                SetVerticesDirty();
             }
         }
 
@@ -152,40 +155,19 @@ namespace UnityEngine.UI
         public virtual string text
         {
             get { return m_Text; }
-            set
-            {
-                if (m_Text != value)
-                {
-                    m_Text = value;
-                    SetVerticesDirty();
-                }
-            }
+            set { SetDirty(ref m_Text, value); }
         }
 
         public int fontSize
         {
             get { return m_FontSize; }
-            set
-            {
-                if (m_FontSize != value)
-                {
-                    m_FontSize = value;
-                    SetVerticesDirty();
-                }
-            }
+            set { SetDirty(ref m_FontSize, value); }
         }
 
         public Font font
         {
             get { return m_Font; }
-            set
-            {
-                if (m_Font != value)
-                {
-                    m_Font = value;
-                    SetVerticesDirty();
-                }
-            }
+            set { SetDirty(ref m_Font, value); }
         }
     }
 
