@@ -49,7 +49,7 @@ public static class Commands
                     Click(Resolve(words[1]));
                     break;
                 case "type":
-                    Resolve(words[1]).GetComponents<InputField>()[0].text = words.Count > 2 ? Unquote(words[2]) : string.Empty;
+                    Resolve(words[1]).GetComponents<InputField>()[0].text = Unquote(string.Join(" ", words.Skip(2)));
                     break;
                 case "drag":
                     Drag(Resolve(words[1]), Parse<float>(words[2]), Parse<float>(words[3]));

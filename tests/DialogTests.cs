@@ -34,20 +34,19 @@ public class DialogTests
     {
         using var game = new GameSession();
         game.NewGame();
-        game.Run("call DialogManager.ShowSetting", "call DialogManager.ShowHint \"first\" true", "call DialogManager.ShowNewsPanel \"second\"",
-            "call DialogManager.ShowHint \"third\" \"OK\" act \"Unlock\"");
+        game.Run("call DialogManager.ShowSetting", "call DialogManager.ShowHint \"first\" true", "call DialogManager.ShowNewsPanel \"second\"");
         Assert.DoesNotContain("first", game.Run("wait 1", "show DialogManager"));
 
         string hint = game.Run("click DialogSetting(Clone)/btnClose", "wait 0.3", "show DialogManager");
         Assert.Contains("txtContent \"first\"", hint);
         Assert.Contains("imgReady", hint);
         Assert.DoesNotContain("second", hint);
+        Assert.DoesNotContain("third", game.Run("call DialogManager.ShowCommonNotice \"Tip\" \"third\" act", "show DialogManager"));
 
         Assert.Contains("txtContent \"second\"", game.Run("click DialogHint(Clone)/btnClose", "wait 0.3", "show DialogManager"));
-        string tips = game.Run("click PanelNews(Clone)/btnClose", "wait 0.3", "show DialogManager");
-        Assert.Contains("txtTitle \"Unlock\"", tips);
-        Assert.Contains("Action act ran", game.Run("click DialogHint(Clone)/btnConfirm", "wait 0.2"));
-        Assert.DoesNotContain("DialogHint", game.Run("show DialogManager"));
+        Assert.Contains("txtContent \"third\"", game.Run("click PanelNews(Clone)/btnClose", "wait 0.3", "show DialogManager"));
+        Assert.Contains("Action act ran", game.Run("click PanelTutorial(Clone)/btnConfirm", "wait 0.2"));
+        Assert.DoesNotContain("(Clone)", game.Run("show DialogManager"));
     }
 
     [Fact]
@@ -79,6 +78,8 @@ public class DialogTests
     public void TipsRunTheirActionAndTheTitledOneCanHideItsClose()
     {
         using var game = new GameSession();
+        Assert.Contains("txtTitle \"Unlock\"", game.Run("call DialogManager.ShowHint \"c\" \"OK\" act \"Unlock\"", "show DialogHint(Clone)"));
+        Assert.Contains("Action act ran", game.Run("click DialogHint(Clone)/btnConfirm", "wait 0.2"));
         Assert.Contains("Action act ran", game.Run("call DialogManager.ShowTips \"T\" \"Body\" act", "click btnConfirm"));
         string titled = game.Run("wait 0.2", "call DialogManager.ShowTipsTitle \"Title\" \"Body\" act \"Go\" false", "show DialogManager");
         Assert.Contains("txtParent \"Go\"", titled);

@@ -56,5 +56,6 @@ public sealed class GameSession : IDisposable
     public void Dispose()
     {
         Console.SetOut(original);
+        Directory.Delete(Dir, true);
     }
 }
