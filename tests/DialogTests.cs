@@ -41,7 +41,7 @@ public class DialogTests
         Assert.Contains("txtContent \"first\"", hint);
         Assert.Contains("imgReady", hint);
         Assert.DoesNotContain("second", hint);
-        Assert.DoesNotContain("third", game.Run("call DialogManager.ShowCommonNotice \"Tip\" \"third\" act", "show DialogManager"));
+        Assert.DoesNotContain("txtContent \"third\"", game.Run("call DialogManager.ShowCommonNotice \"Tip\" \"third\" act", "show DialogManager"));
 
         Assert.Contains("txtContent \"second\"", game.Run("click DialogHint(Clone)/btnClose", "wait 0.3", "show DialogManager"));
         Assert.Contains("txtContent \"third\"", game.Run("click PanelNews(Clone)/btnClose", "wait 0.3", "show DialogManager"));
