@@ -42,7 +42,7 @@ public class ResearchTrainingDevelopmentTests
     }
 
     [Fact]
-    public void TrainingRaisesTheAbilitiesCappedAndStoresTheLessonLevel()
+    public void TrainingResumesAfterAReloadThenRaisesTheAbilitiesCappedAndStoresTheLessonLevel()
     {
         using var game = new GameSession();
         game.NewGame();
@@ -50,8 +50,10 @@ public class ResearchTrainingDevelopmentTests
         string list = game.Run("call DialogManager.ShowTrainning 4", "show DialogTranning(Clone)");
         Assert.Contains("Lesson3 [button]", list);
         Assert.Contains("txtName \"美术进修\"", list);
-        Assert.Contains("员工培训中", game.Run("click Lesson3", "wait 1", "show DialogProcessing"));
-        game.Run("wait 16");
+        game.Run("click Lesson3", "wait 5");
+        game.Restart();
+        Assert.Contains("员工培训中", game.Run("call PlayerFileManager.ReadLatestPlayerFile", "wait 0.2", "show DialogProcessing"));
+        game.Run("wait 12");
         Stuff stuff = GameSession.Player.CurrentData.stuffList[0];
         Assert.Equal((97, 60), (stuff.codeAbility, stuff.artAbility));
         Assert.Equal(new[] { 0, 0, 1 }, stuff.Train);
