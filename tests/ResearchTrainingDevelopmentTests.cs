@@ -29,14 +29,14 @@ public class ResearchTrainingDevelopmentTests
     }
 
     [Fact]
-    public void AResearchUnderWayResumesAfterTheSaveIsReloaded()
+    public void AResearchUnderWayResumesAfterTheSaveIsReloadedAndFinishesOnce()
     {
         using var game = new GameSession();
         game.NewGame();
-        game.Run("call DialogManager.ShowResearch Genre", "click Skill3", "wait 5");
-        game.Restart();
+        game.Run("call DialogManager.ShowResearch Genre", "click Skill3", "wait 5", "call DialogManager.ShowSetting", "click btnExit", "wait 0.2");
         string resumed = game.Run("call PlayerFileManager.ReadLatestPlayerFile", "wait 0.2", "show DialogProcessing");
         Assert.Contains("txtProgress \"3", resumed);
+        Assert.Contains("\"researchTime\":6", game.Run("wait 1", "call PlayerData.CurResearchInfo"));
         game.Run("wait 12");
         Assert.Equal(new System.Collections.Generic.List<int>() { 1, 3 }, GameSession.Player.UnlockGenre);
     }
