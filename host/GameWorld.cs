@@ -18,7 +18,7 @@ public static class GameWorld
         typeof(HistoryManager), typeof(ArchieveManager), typeof(TutorialManager)
     };
 
-    // Prefabs that carry no DialogBase, and the components a GameObject prefab field holds.
+    // The prefabs that carry no DialogBase.
     static readonly Type[] NoDialogBase = { typeof(DialogProcessing), typeof(DialogFlash), typeof(DialogGetItem) };
 
     public static void Start()
