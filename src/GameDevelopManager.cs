@@ -35,11 +35,6 @@ public class GameDevelopManager : Singleton<GameDevelopManager>
         }
     }
 
-    private void OnDestroy()
-    {
-        Singleton<GameTimeLoop>.Instance.onSecondUpdate.RemoveListener(UpdateSecond);
-    }
-
     private void UpdateSecond(GameTimeLoop.FormatTime time)
     {
         if (!isDeveloping)

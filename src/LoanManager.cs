@@ -18,11 +18,6 @@ public class LoanManager : Singleton<LoanManager>
         Singleton<GameTimeLoop>.Instance.onSecondUpdate.AddListener(UpdateSecond);
     }
 
-    private void OnDestroy()
-    {
-        Singleton<GameTimeLoop>.Instance.onSecondUpdate.RemoveListener(UpdateSecond);
-    }
-
     /// <summary>
     /// Null once the table is used up.
     /// </summary>

@@ -43,11 +43,6 @@ public class PlayerData : Singleton<PlayerData>
         Singleton<GameTimeLoop>.Instance.onSecondUpdate.AddListener(AutoSavePlayerFile);
     }
 
-    private void OnDestroy()
-    {
-        Singleton<GameTimeLoop>.Instance.onSecondUpdate.RemoveListener(AutoSavePlayerFile);
-    }
-
     public void InitWithID(int playerID, string playerName, string comName, bool isMale)
     {
         // The slot id must be set before any save, because SavePlayerFile builds the path from it.

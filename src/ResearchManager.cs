@@ -22,11 +22,6 @@ public class ResearchManager : Singleton<ResearchManager>
         CheckIsResearching();
     }
 
-    private void OnDestroy()
-    {
-        Singleton<GameTimeLoop>.Instance.onSecondUpdate.RemoveListener(UpdateSecond);
-    }
-
 
     private void CheckIsResearching()
     {

@@ -26,11 +26,6 @@ public class TrainningManager : Singleton<TrainningManager>
         }
     }
 
-    private void OnDestroy()
-    {
-        Singleton<GameTimeLoop>.Instance.onSecondUpdate.RemoveListener(UpdateSecond);
-    }
-
     public TrainLesson GetTrainInfo(int id)
     {
         return trainDict[id];

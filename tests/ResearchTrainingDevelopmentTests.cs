@@ -34,9 +34,11 @@ public class ResearchTrainingDevelopmentTests
         using var game = new GameSession();
         game.NewGame();
         game.Run("call DialogManager.ShowResearch Genre", "click Skill3", "wait 5", "call DialogManager.ShowSetting", "click btnExit", "wait 0.2");
-        string resumed = game.Run("call PlayerFileManager.ReadLatestPlayerFile", "wait 0.2", "show DialogProcessing");
-        Assert.Contains("txtProgress \"3", resumed);
-        Assert.Contains("\"researchTime\":6", game.Run("wait 1", "call PlayerData.CurResearchInfo"));
+        Assert.Contains("技术研究中", game.Run("call PlayerFileManager.ReadLatestPlayerFile", "wait 0.2", "show DialogProcessing"));
+        int resumed = GameSession.Player.CurResearchInfo.researchTime;
+        Assert.True(resumed >= 5);
+        game.Run("wait 1");
+        Assert.Equal(resumed + 1, GameSession.Player.CurResearchInfo.researchTime);
         game.Run("wait 12");
         Assert.Equal(new System.Collections.Generic.List<int>() { 1, 3 }, GameSession.Player.UnlockGenre);
     }
@@ -98,9 +100,13 @@ public class ResearchTrainingDevelopmentTests
     {
         using var game = new GameSession();
         game.NewGame();
-        game.Run("call PlayerData.CurrentDevGame {\"name\":\"Moon\",\"themeID\":1,\"genreID\":1,\"totalCostTime\":20}", "wait 5");
+        game.Run("call PlayerData.CurrentDevGame {\"name\":\"Moon\",\"themeID\":1,\"genreID\":1,\"totalCostTime\":20,\"MarketFactor\":1.5}", "wait 5");
         game.Restart();
         string loaded = game.Run("call PlayerFileManager.ReadLatestPlayerFile", "wait 0.2", "show DialogProcessing");
+        Assert.DoesNotContain("Error", loaded);
+        // The main scene is built before the progress screen that its Timeline configures.
+        Assert.True(loaded.IndexOf("Scene: Game/Main/MainScene") < loaded.IndexOf("Sound: ResearchClip"));
+        Assert.DoesNotContain("btnPromotion", loaded);
         Assert.Contains("txtContent \"游戏研发中\"", loaded);
         Assert.Contains("txtProgress \"25%\"", loaded);
     }

@@ -31,6 +31,17 @@ public class SettingsTimeSoundTests
     }
 
     [Fact]
+    public void TheSettingsDialogOpenedASecondTimeStillSwitchesTheLanguage()
+    {
+        using var game = new GameSession();
+        game.NewGame();
+        game.Run("call DialogManager.ShowSetting", "click btnEN", "click btnClose", "wait 0.2");
+        string again = game.Run("call DialogManager.ShowSetting", "click btnCN", "show txtTitle");
+        Assert.DoesNotContain("Error", again);
+        Assert.Contains("txtTitle \"设置\"", again);
+    }
+
+    [Fact]
     public void SettingsExitGoesToTitleAndRestartEndsTheSaveAfterConfirm()
     {
         using var game = new GameSession();

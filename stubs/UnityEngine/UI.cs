@@ -25,9 +25,13 @@ namespace UnityEngine.Events
 
         public void Invoke()
         {
+            // A listener whose object has been destroyed is skipped, as the engine does.
             foreach (var call in calls.ToArray())
             {
-                call();
+                if (!(call.Target is Object target) || target)
+                {
+                    call();
+                }
             }
         }
     }
@@ -42,9 +46,13 @@ namespace UnityEngine.Events
 
         public void Invoke(T0 arg0)
         {
+            // A listener whose object has been destroyed is skipped, as the engine does.
             foreach (var call in calls.ToArray())
             {
-                call(arg0);
+                if (!(call.Target is Object target) || target)
+                {
+                    call(arg0);
+                }
             }
         }
     }

@@ -484,6 +484,8 @@ namespace UnityEngine
 
         internal static void Step(float dt)
         {
+            // What a click or call asked for between frames happens as this frame begins.
+            EndFrame();
             frame++;
             Time.deltaTime = dt;
             clock += dt;
@@ -523,18 +525,24 @@ namespace UnityEngine
             finally
             {
                 inStep = false;
-                var doomed = pendingDestroy.ToArray();
-                pendingDestroy.Clear();
-                foreach (var obj in doomed)
-                {
-                    DestroyNow(obj);
-                }
-                if (pendingScene != null)
-                {
-                    string scene = pendingScene;
-                    pendingScene = null;
-                    LoadNow(scene);
-                }
+                EndFrame();
+            }
+        }
+
+        // Deferred destroys, then a pending scene load.
+        static void EndFrame()
+        {
+            var doomed = pendingDestroy.ToArray();
+            pendingDestroy.Clear();
+            foreach (var obj in doomed)
+            {
+                DestroyNow(obj);
+            }
+            if (pendingScene != null)
+            {
+                string scene = pendingScene;
+                pendingScene = null;
+                LoadNow(scene);
             }
         }
 
