@@ -202,9 +202,13 @@ public class DialogManager : Singleton<DialogManager>
     DialogProcessing ProcessingProty;
     public void ShowProcessing(ProcessingType type, float startTime, float totalTime)
     {
-        // Only one progress screen should exist, so every open dialog, including an older progress
-        // screen, is cleared first.
+        // Only one progress screen should exist, so every open dialog is cleared first, and an older
+        // progress screen at once, before the new one wakes and claims the singleton.
         RemoveAllDialog();
+        if (Singleton<DialogProcessing>.Instance)
+        {
+            DestroyImmediate(Singleton<DialogProcessing>.Instance.gameObject);
+        }
         DialogProcessing processing = Instantiate(ProcessingProty, transform);
         processing.InitWithType(type, startTime, totalTime);
     }

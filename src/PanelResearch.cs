@@ -30,6 +30,8 @@ public class PanelResearch : MonoBehaviour
             Button item = Instantiate(SkillProty, SkillProty.transform.parent);
             item.gameObject.SetActive(true);
             item.name = "Skill" + id;
+            item.interactable = !Singleton<ResearchManager>.Instance.isResearching && Tools.CheckIsMoneyEnought(pair.Value.costMoney)
+                && Singleton<PlayerData>.Instance.CurrentData.currentSC >= pair.Value.costSC;
             item.transform.Find("txtName").GetComponent<Text>().text = pair.Value.Name;
             item.transform.Find("txtCost").GetComponent<Text>().text = cost;
             item.onClick.AddListener(delegate ()

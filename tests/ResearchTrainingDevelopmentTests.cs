@@ -44,6 +44,35 @@ public class ResearchTrainingDevelopmentTests
     }
 
     [Fact]
+    public void AResearchStartedWhileAGameIsInDevelopmentReplacesItsScreenAndTheGameGoesOn()
+    {
+        using var game = new GameSession();
+        game.NewGame();
+        game.Run("call PlayerData.CurrentDevGame {\"name\":\"Dragon\",\"themeID\":1,\"genreID\":1,\"totalCostTime\":40}", "call DialogManager.ShowProcessing Making 0 40", "wait 2");
+        int developed = GameSession.Player.CurrentDevGameTime;
+        string screen = game.Run("call DialogManager.ShowResearch Theme", "click Skill2", "wait 2", "show DialogManager");
+        Assert.Contains("txtContent \"技术研究中\"", screen);
+        Assert.DoesNotContain("游戏研发中", screen);
+        Assert.Equal(developed + 2, GameSession.Player.CurrentDevGameTime);
+    }
+
+    [Fact]
+    public void TheResearchPanelOffersOnlyWhatCanBeStarted()
+    {
+        using var game = new GameSession();
+        game.NewGame();
+        Assert.Contains("Skill2 [button, disabled]", game.Run("call PlayerData.MinusSCPoint 6", "call DialogManager.ShowResearch Theme", "show PanelResearch(Clone)"));
+        string poor = game.Run("click PanelResearch(Clone)/btnClose", "call PlayerData.AddSCPoint 6", "call PlayerData.MinusPlayerMoney 40000", "call DialogManager.ShowResearch Theme", "show PanelResearch(Clone)");
+        Assert.Contains("Skill2 [button]", poor);
+        Assert.Contains("Skill3 [button, disabled]", poor);
+
+        string busy = game.Run("click Skill2", "call DialogManager.ShowResearch Genre", "show PanelResearch(Clone)");
+        Assert.Contains("Skill2 [button, disabled]", busy);
+        game.Run("click Skill2");
+        Assert.Equal((GameSKillType.Theme, -10000), (GameSession.Player.CurResearchInfo.type, GameSession.Player.CurrentData.currentMoney));
+    }
+
+    [Fact]
     public void TrainingResumesAfterAReloadThenRaisesTheAbilitiesCappedAndStoresTheLessonLevel()
     {
         using var game = new GameSession();
