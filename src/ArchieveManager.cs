@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// 成就管理: gives each achievement whose target the released games reach.
+/// Gives each achievement whose target the released games reach.
 /// </summary>
 public class ArchieveManager : Singleton<ArchieveManager>
 {

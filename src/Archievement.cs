@@ -1,5 +1,5 @@
 /// <summary>
-/// 成就: given once the number of released games reaches its target.
+/// An achievement, given once the number of released games reaches its target.
 /// </summary>
 [System.Serializable]
 public class Archievement

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// 科技投注站: rounds of BET_WAIT_TIME seconds with bets in SC on the spots, then a draw from 1 to
+/// The tech betting station: rounds of BET_WAIT_TIME seconds with bets in SC on the spots, then a draw from 1 to
 /// 50. Kept in PlayerData.BetRelate as "slots|bets|stake|history|lastWin|countdown".
 /// </summary>
 public class BettingManager : Singleton<BettingManager>

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.Events;
 
 /// <summary>
-/// 设置存档: language, sound and music, kept in Config.json. Each setter stores, saves, then
+/// The settings save: language, sound and music, kept in Config.json. Each setter stores, saves, then
 /// announces the new value.
 /// </summary>
 public class ConfigSaveFile : Singleton<ConfigSaveFile>

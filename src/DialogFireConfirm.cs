@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// 解雇确认: confirm fires the staff member.
+/// Fire confirmation: its confirm fires the staff member.
 /// </summary>
 public class DialogFireConfirm : MonoBehaviour
 {

@@ -3,7 +3,7 @@ using UnityEngine.Events;
 using UnityEngine.UI;
 
 /// <summary>
-/// 提示: a hint (with a ready mark when something is ready), or an unlock tip whose confirm runs
+/// A hint (with a ready mark when something is ready), or an unlock tip whose confirm runs
 /// its action and closes.
 /// </summary>
 public class DialogHint : MonoBehaviour

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// 平台许可: the platform the player may now release on.
+/// Platform permit: the platform the player may now release on.
 /// </summary>
 public class DialogPermit : MonoBehaviour
 {

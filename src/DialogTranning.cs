@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// 培训: the lessons for one staff member; a lesson's button starts it on the progress screen.
+/// Training: the lessons for one staff member; a lesson's button starts it on the progress screen.
 /// </summary>
 public class DialogTranning : MonoBehaviour
 {

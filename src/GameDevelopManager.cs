@@ -1,5 +1,5 @@
 /// <summary>
-/// 游戏开发: advances the save's game in development one a second of game time, and shows the
+/// Advances the save's game in development one a second of game time, and shows the
 /// finish panel when it is done.
 /// </summary>
 public class GameDevelopManager : Singleton<GameDevelopManager>

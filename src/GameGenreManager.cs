@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// 游戏类型: ids from 1; id 1 is unlocked from the start.
+/// The game genres: ids from 1; id 1 is unlocked from the start.
 /// </summary>
 public class GameGenreManager : Singleton<GameGenreManager>
 {

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// 技能管理: the save's skill list and the themes and genres research unlocks.
+/// Manages the save's skill list and the themes and genres research unlocks.
 /// </summary>
 public class GameSkillManager : Singleton<GameSkillManager>
 {

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// 游戏主题: ids from 1; id 1 is unlocked from the start.
+/// The game themes: ids from 1; id 1 is unlocked from the start.
 /// </summary>
 public class GameThemeManager : Singleton<GameThemeManager>
 {

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.Events;
 
 /// <summary>
-/// 游戏时间: while the loop runs, each ConstantData.A_SEC seconds adds one unit of game time and
+/// Game time: while the loop runs, each ConstantData.A_SEC seconds adds one unit of game time and
 /// raises onSecondUpdate. DialogManager pauses it while a pausing dialog is open.
 /// </summary>
 public class GameTimeLoop : Singleton<GameTimeLoop>

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// 游戏历史: the save's released games, read from its historyStrs.
+/// Game history: the save's released games, read from its historyStrs.
 /// </summary>
 public class HistoryManager : Singleton<HistoryManager>
 {

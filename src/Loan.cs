@@ -1,5 +1,5 @@
 /// <summary>
-/// 贷款: the bank's offer after a bankruptcy.
+/// A loan: the bank's offer after a bankruptcy.
 /// </summary>
 [System.Serializable]
 public class Loan

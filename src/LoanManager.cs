@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// 贷款管理: the bank's offer for each bankruptcy, and the repayment of each loan
+/// Loans: the bank's offer for each bankruptcy, and the repayment of each loan
 /// LOAN_REWARED_TIME game months after it was taken.
 /// </summary>
 public class LoanManager : Singleton<LoanManager>

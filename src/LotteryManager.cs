@@ -1,5 +1,5 @@
 /// <summary>
-/// 抽奖: the daily draws.
+/// The lottery's daily draws.
 /// </summary>
 public class LotteryManager : Singleton<LotteryManager>
 {

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// 推广: markets the game in development, which raises its sales.
+/// Markets the game in development, which raises its sales.
 /// </summary>
 public class PanelMarket : MonoBehaviour
 {

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// 研究面板: the themes or genres not yet unlocked, each with its cost; a click starts its research.
+/// The research panel: the themes or genres not yet unlocked, each with its cost; a click starts its research.
 /// </summary>
 public class PanelResearch : MonoBehaviour
 {

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// 财务: shows each change of money for FinacialShowTime seconds.
+/// Finances: shows each change of money for FinacialShowTime seconds.
 /// </summary>
 public class PanelSales : Singleton<PanelSales>
 {

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// 玩家存档: everything PlayerData keeps for one save slot, written as Player&lt;N&gt;.json.
+/// The player's save: everything PlayerData keeps for one save slot, written as Player&lt;N&gt;.json.
 /// </summary>
 [System.Serializable]
 public class PlayerFile

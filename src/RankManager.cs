@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// 排行榜: the rival companies' fame.
+/// The ranking: the rival companies' fame.
 /// </summary>
 public class RankManager : Singleton<RankManager>
 {

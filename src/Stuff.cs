@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// 员工: one staff member of the save.
+/// One staff member of the save.
 /// </summary>
 [System.Serializable]
 public class Stuff

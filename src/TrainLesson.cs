@@ -1,5 +1,5 @@
 /// <summary>
-/// 培训课程: what a lesson raises, and the level it gives in its TrainType.
+/// A training lesson: what it raises, and the level it gives in its TrainType.
 /// </summary>
 [System.Serializable]
 public class TrainLesson

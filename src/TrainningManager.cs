@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// 培训管理: advances the save's training one a second of game time, as ResearchManager does for
+/// Advances the save's training one a second of game time, as ResearchManager does for
 /// research, and finishes it at TrainTime.
 /// </summary>
 public class TrainningManager : Singleton<TrainningManager>

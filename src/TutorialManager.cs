@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// 新手教程: each step waits for its condition, then shows its notice once.
+/// The beginners' tutorial: each step waits for its condition, then shows its notice once.
 /// </summary>
 public class TutorialManager : Singleton<TutorialManager>
 {

@@ -1,5 +1,5 @@
 /// <summary>
-/// 办公室: an office, its staff limit and its price.
+/// An office, its staff limit and its price.
 /// </summary>
 [System.Serializable]
 public class WorkPlace

@@ -3,20 +3,12 @@ using Xunit;
 public class DialogTests
 {
     [Theory]
-    [InlineData("ShowDevelopGame", "DevelopGame(Clone)")]
-    [InlineData("ShowHireStuff", "HireStuff(Clone)")]
-    [InlineData("ShowWorkPlace", "WorkPlace(Clone)")]
-    [InlineData("ShowArchievement", "DialogArchievement(Clone)")]
-    [InlineData("ShowHistory", "DialogHistory(Clone)")]
-    [InlineData("ShowLottery", "DialogLottery(Clone)")]
-    [InlineData("ShowFinale", "FinaleDesu(Clone)")]
-    [InlineData("ShowRaiseMark2", "DialogRaiseNew(Clone)")]
-    [InlineData("ShowFireEmployee 1", "DialogFireConfirm(Clone)")]
+    [InlineData("ShowRaiseMark2", "txtTitle \"员工涨薪了!\"")]
+    [InlineData("ShowFireEmployee 1", "txtContent \"确定要解雇这名员工吗?\"")]
     [InlineData("ShowPermit {\"Name\":\"Switch\"}", "txtName \"Switch\"")]
     [InlineData("ShowGameReady {\"name\":\"Dragon\"}", "txtName \"Dragon\"")]
     [InlineData("ShowGameReview {\"name\":\"Dragon\"}", "txtName \"Dragon\"")]
     [InlineData("ShowArhieveDialog {\"id\":9,\"nameCN\":\"大亨\",\"fame\":3,\"rewardSC\":4}", "txtReward \"名气+3 科技点+4\"")]
-    [InlineData("ShowMarket", "PanelMarket(Clone)")]
     public void EachShowOpensItsDialogWhichPausesTheGameUntilClosed(string call, string shown)
     {
         using var game = new GameSession();

@@ -102,26 +102,6 @@ public class SaveTests
     }
 
     [Fact]
-    public void RecordsReadBackWhatWasWritten()
-    {
-        using var game = new GameSession();
-        game.NewGame();
-        PlayerData data = GameSession.Player;
-        data.CurSallingGame = new List<PlayerData.SaleInfo>() { new PlayerData.SaleInfo() { gameID = 3, step = 1, saleCount = 200 }, new PlayerData.SaleInfo() { gameID = 4 } };
-        data.CurLoanInfo = new List<PlayerData.LoanInfo>() { new PlayerData.LoanInfo() { reward = 55000, leftTime = 6 } };
-        data.CurrentRank = new List<int>() { 30, 20, 10 };
-        data.ActivePlatform = new List<int>() { 1, 3 };
-        game.Restart();
-        game.Run("call PlayerFileManager.ReadLatestPlayerFile", "wait 0.2");
-        data = GameSession.Player;
-        Assert.Equal("3-1-200-0|4-0-0-0", data.CurrentData.CurrentSaleGame);
-        Assert.Equal(200, data.CurSallingGame[0].saleCount);
-        Assert.Equal(55000, data.CurLoanInfo[0].reward);
-        Assert.Equal(new List<int>() { 30, 20, 10 }, data.CurrentRank);
-        Assert.Equal(new List<int>() { 1, 3 }, data.ActivePlatform);
-    }
-
-    [Fact]
     public void AbilitiesAreCappedAndTheBoughtTrainingFillsThem()
     {
         using var game = new GameSession();

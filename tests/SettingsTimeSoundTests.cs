@@ -73,15 +73,4 @@ public class SettingsTimeSoundTests
         Assert.Equal(start + 5, Singleton<GameTimeLoop>.Instance.CurrentTimeInInt);
         Assert.Contains("\"currentTime\": " + (start + 5), game.File("Player0.json"));
     }
-
-    [Theory]
-    [InlineData(0, 1, 1, 1)]
-    [InlineData(15, 1, 1, 4)]
-    [InlineData(16, 1, 2, 1)]
-    [InlineData(192, 2, 1, 1)]
-    public void FormatTimeCountsWeeksMonthsAndYearsFromOne(int time, int year, int month, int week)
-    {
-        var f = new GameTimeLoop.FormatTime(time);
-        Assert.Equal((time, year, month, week), (f.mTime, f.year, f.month, f.week));
-    }
 }

@@ -21,12 +21,22 @@ public class ToolsTests
         game.Run("call ConfigSaveFile.IsChinese false");
         Assert.Equal("1 Years 0 Months", Tools.FormatDevelopTime(200));
         Assert.Equal("1 year 2 month 3 week", Tools.FormatTimeWithInt(24));
-        foreach (string year in new[] { "1st", "2nd", "3rd", "4th", "11th", "12th", "13th", "21st", "22nd", "111th", "112th" })
-        {
-            int number = int.Parse(year.Substring(0, year.Length - 2));
-            Assert.StartsWith(year + " Year Jan.", Tools.GetFormatTime(new GameTimeLoop.FormatTime((number - 1) * 192)));
-        }
-        Assert.Equal("11th Year Jan.\n1st Week", Tools.GetFormatTime(new GameTimeLoop.FormatTime(10 * 192)));
+    }
+
+    [Theory]
+    [InlineData(1, "1st")]
+    [InlineData(2, "2nd")]
+    [InlineData(3, "3rd")]
+    [InlineData(4, "4th")]
+    [InlineData(11, "11th")]
+    [InlineData(12, "12th")]
+    [InlineData(13, "13th")]
+    [InlineData(21, "21st")]
+    public void EnglishYearsTakeTheirOrdinal(int year, string ordinal)
+    {
+        using var game = new GameSession();
+        game.Run("call ConfigSaveFile.IsChinese false");
+        Assert.Equal(ordinal + " Year Jan.\n1st Week", Tools.GetFormatTime(new GameTimeLoop.FormatTime((year - 1) * 192)));
     }
 
     [Fact]

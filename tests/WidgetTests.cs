@@ -79,7 +79,7 @@ public class WidgetTests
             shade.transform.SetParent(g.transform);
             shade.AddComponent<Text>();
         }, typeof(DoubleText)).GetComponent<DoubleText>();
-        text.color = Color.black;
+        text.color = new Color(0, 0, 0);
         text.text = "Hi";
         text.fontSize = 40;
         Text shade = text.transform.GetChild(0).GetComponent<Text>();

@@ -43,11 +43,6 @@ namespace UnityEngine
             return !IsNull(o);
         }
 
-        public static T Instantiate<T>(T original) where T : Object
-        {
-            return World.Instantiate(original, null);
-        }
-
         public static T Instantiate<T>(T original, Transform parent) where T : Object
         {
             return World.Instantiate(original, parent);
@@ -271,11 +266,6 @@ namespace UnityEngine
             return go.GetComponent<T>();
         }
 
-        public T[] GetComponents<T>()
-        {
-            return go.GetComponents<T>();
-        }
-
         public T GetComponentInChildren<T>()
         {
             return go.GetComponentInChildren<T>();
@@ -317,7 +307,6 @@ namespace UnityEngine
         public Transform parent
         {
             get { return parentT; }
-            set { SetParent(value); }
         }
 
         public Vector3 position

@@ -599,11 +599,6 @@ namespace UnityEngine
             World.LoadNow(name);
         }
 
-        public static string SceneName
-        {
-            get { return World.sceneName; }
-        }
-
         public static IList<GameObject> Roots
         {
             get { return World.roots.AsReadOnly(); }
