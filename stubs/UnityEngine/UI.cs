@@ -13,6 +13,11 @@ namespace UnityEngine.Events
 
     public abstract class UnityEventBase
     {
+        // A listener whose object has been destroyed is skipped, as the engine does.
+        protected static bool IsAlive(Delegate call)
+        {
+            return !(call.Target is Object target) || target;
+        }
     }
 
     [Serializable]
@@ -25,10 +30,9 @@ namespace UnityEngine.Events
 
         public void Invoke()
         {
-            // A listener whose object has been destroyed is skipped, as the engine does.
             foreach (var call in calls.ToArray())
             {
-                if (!(call.Target is Object target) || target)
+                if (IsAlive(call))
                 {
                     call();
                 }
@@ -46,10 +50,9 @@ namespace UnityEngine.Events
 
         public void Invoke(T0 arg0)
         {
-            // A listener whose object has been destroyed is skipped, as the engine does.
             foreach (var call in calls.ToArray())
             {
-                if (!(call.Target is Object target) || target)
+                if (IsAlive(call))
                 {
                     call(arg0);
                 }
