@@ -1036,8 +1036,8 @@ public class PlayerData : Singleton<PlayerData>
         {
             var infoList = new List<int>();
 
-            // A rank with a single entry has no '|' and reads back as an empty list.
-            if (CurrentData.rankFame.Contains("|"))
+            // Scores are joined with '|'; a rank with a single score has none.
+            if (!string.IsNullOrEmpty(CurrentData.rankFame))
             {
                 string[] rankList = CurrentData.rankFame.Split('|');
                 foreach (var item in rankList)

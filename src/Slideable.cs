@@ -85,9 +85,10 @@ public class Slideable : MonoBehaviour,
         Vector2 anchoredPos = rt.anchoredPosition;
         if (axis == Axis.Horizontal)
         {
-            // Allowed y runs from 0 up to how much taller this rect is than its parent. If the
-            // child is shorter, the second bound is negative and y is first clamped to 0.
+            // Allowed y runs from 0 up to how much taller this rect is than its parent. A child
+            // that is shorter stays at 0.
             float bottomEdge = rt.rect.height - rtParent.rect.height;
+            bottomEdge = bottomEdge > 0 ? bottomEdge : 0;
             if (anchoredPos.y < 0)
             {
                 anchoredPos.y = 0;
@@ -100,8 +101,10 @@ public class Slideable : MonoBehaviour,
         else if (axis == Axis.Vertical)
         {
             // Allowed x runs from 0 down to minus the width overflow. For example, with a width of
-            // 1500 and a parent width of 1000, x is kept between -500 and 0.
+            // 1500 and a parent width of 1000, x is kept between -500 and 0. A narrower child
+            // stays at 0.
             float rightEdge = rt.rect.width - rtParent.rect.width;
+            rightEdge = rightEdge > 0 ? rightEdge : 0;
             if (anchoredPos.x > 0)
             {
                 anchoredPos.x = 0;

@@ -86,8 +86,9 @@ public class SlideablePanel : MonoBehaviour,
         Vector2 anchoredPos = rt.anchoredPosition;
         if (axis == Axis.Horizontal)
         {
-            // Clamps y to the range from 0 to the height overflow over the parent.
+            // Clamps y to the range from 0 to the height overflow over the parent, if any.
             float bottomEdge = rt.rect.height - rtParent.rect.height;
+            bottomEdge = bottomEdge > 0 ? bottomEdge : 0;
             if (anchoredPos.y < 0)
             {
                 anchoredPos.y = 0;
@@ -99,8 +100,9 @@ public class SlideablePanel : MonoBehaviour,
         }
         else if (axis == Axis.Vertical)
         {
-            // Clamps x to the range from minus the width overflow to 0.
+            // Clamps x to the range from minus the width overflow, if any, to 0.
             float rightEdge = rt.rect.width - rtParent.rect.width;
+            rightEdge = rightEdge > 0 ? rightEdge : 0;
             if (anchoredPos.x > 0)
             {
                 anchoredPos.x = 0;

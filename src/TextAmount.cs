@@ -24,7 +24,8 @@ public class TextAmount : MonoBehaviour
         // Integer division drops the remainder, for example 105/20 = 5. The final assignment to
         // end corrects the total.
         long PerDis = (long)distance / ChangeTimes;
-        // Each Change starts its own coroutine without stopping earlier ones.
+        // A roll still running is stopped; the new one goes on from the amount shown.
+        StopAllCoroutines();
         StartCoroutine(ShowChanges(PerDis, amount));
     }
 

@@ -279,9 +279,9 @@ public class Tools
     public static string FormatComma(int amount, int digit = 3)
     {
         string str = string.Empty;
-        string amontStr = amount.ToString();
-        // Splits from the right into groups of digit characters; 1234567 gives "1,234,567". A
-        // leading minus sign counts as a character.
+        string amontStr = amount.ToString().TrimStart('-');
+        // Splits the digits from the right into groups of digit characters; 1234567 gives
+        // "1,234,567". A minus sign is put back in front.
         int time = (amontStr.Length + digit - 1) / digit;
         for (int i = 0; i < time; ++i)
         {
@@ -298,7 +298,7 @@ public class Tools
                 str = temp + "," + str;
             }
         }
-        return str;
+        return amount < 0 ? "-" + str : str;
     }
 
     public static string FormatMoney(long money, int digit = 0, bool isUpper = false)
@@ -310,7 +310,7 @@ public class Tools
     {
         string str = string.Empty;
         // Treats the input as thousands and shows up to two decimals without rounding. For
-        // example, 1250 gives "1.25", and 1205 gives "1.20" because d3 is not zero.
+        // example, 1250 gives "1.25", and 1205 gives "1.2" because d3 is zero.
         int d1 = amount / 1000;
         int left = amount % 1000;
         int d2 = left / 100;
@@ -416,17 +416,19 @@ public class Tools
             path = "file://" + path;
         }
         // Waits for the read, then returns the text, or the error if it failed.
-        WWW w = new WWW(path);
-        while (!w.isDone)
+        using (WWW w = new WWW(path))
         {
-        }
-        if (string.IsNullOrEmpty(w.error))
-        {
-            return w.text;
-        }
-        else
-        {
-            return w.error;
+            while (!w.isDone)
+            {
+            }
+            if (string.IsNullOrEmpty(w.error))
+            {
+                return w.text;
+            }
+            else
+            {
+                return w.error;
+            }
         }
     }
 }

@@ -291,6 +291,11 @@ namespace UnityEngine
             return World.StartCoroutine(this, routine);
         }
 
+        public void StopAllCoroutines()
+        {
+            World.StopCoroutines(this);
+        }
+
         public void Invoke(string methodName, float time)
         {
             World.Schedule(this, time, () => World.Send(this, methodName));

@@ -199,7 +199,7 @@ namespace UnityEngine
     }
 
     // Reads a file:// URL (or a plain path) at once.
-    public class WWW
+    public class WWW : IDisposable
     {
         public string text { get; private set; }
         public string error { get; private set; }
@@ -218,6 +218,11 @@ namespace UnityEngine
                 error = e.Message;
             }
             isDone = true;
+        }
+
+        // The file is read whole at once, so nothing is left to release.
+        public void Dispose()
+        {
         }
     }
 

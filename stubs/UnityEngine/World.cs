@@ -447,6 +447,11 @@ namespace UnityEngine
             routines.Add(new Routine() { owner = owner, action = action, waitTime = clock + delay });
         }
 
+        internal static void StopCoroutines(MonoBehaviour owner)
+        {
+            routines.RemoveAll(r => ReferenceEquals(r.owner, owner) && r.body != null);
+        }
+
         // Coroutines stop when their object is destroyed or made inactive.
         internal static void PruneCoroutines()
         {
