@@ -40,14 +40,14 @@ public class Tools
         }
         int result = 0;
         // Only looks up the player data for negative values.
-        int temp = Singleton<PlayerData>.Instance.CurrentData.currentFan;
-        if (Mathf.Abs(fans) <= temp)
+        int currentFan = Singleton<PlayerData>.Instance.CurrentData.currentFan;
+        if (Mathf.Abs(fans) <= currentFan)
         {
             result = fans;
         }
         else
         {
-            result = -temp;
+            result = -currentFan;
         }
         return result;
     }
@@ -116,11 +116,10 @@ public class Tools
     /// </summary>
     public static string FormatMinuteTime(int time)
     {
-        int second = time / 60;
-        int millionSecond = time % 60;
-        string str = (second >= 10 ? second.ToString() : "0" + second)
-            + ":" + (millionSecond >= 10 ? millionSecond.ToString() : "0" + millionSecond);
-        return str;
+        int minute = time / 60;
+        int second = time % 60;
+        return (minute >= 10 ? minute.ToString() : "0" + minute)
+            + ":" + (second >= 10 ? second.ToString() : "0" + second);
     }
 
     public static string GetFormatTime(GameTimeLoop.FormatTime time)
@@ -165,16 +164,16 @@ public class Tools
     }
     public static float GetScreenScaleTo1080()
     {
-        // The ratio of screen width to a 1080 reference; the variable names are swapped.
-        float width = 1080f;
-        float height = Screen.width;
-        return height / width;
+        // The ratio of screen width to a 1080 reference.
+        float standardWidth = 1080f;
+        float screenWidth = Screen.width;
+        return screenWidth / standardWidth;
     }
     public static float GetScreenScaleTo1920()
     {
-        float standarHeight = 1920f;
-        float standarWidth = Screen.height;
-        return standarWidth / standarHeight;
+        float standardHeight = 1920f;
+        float screenHeight = Screen.height;
+        return screenHeight / standardHeight;
     }
     public static List<int> StringToList(string content, char ch)
     {
@@ -279,23 +278,23 @@ public class Tools
     public static string FormatComma(int amount, int digit = 3)
     {
         string str = string.Empty;
-        string amontStr = amount.ToString().TrimStart('-');
+        string amountStr = amount.ToString().TrimStart('-');
         // Splits the digits from the right into groups of digit characters; 1234567 gives
         // "1,234,567". A minus sign is put back in front.
-        int time = (amontStr.Length + digit - 1) / digit;
-        for (int i = 0; i < time; ++i)
+        int groupCount = (amountStr.Length + digit - 1) / digit;
+        for (int i = 0; i < groupCount; ++i)
         {
-            int startIndex = amontStr.Length - digit;
+            int startIndex = amountStr.Length - digit;
             startIndex = startIndex >= 0 ? startIndex : 0;
-            string temp = amontStr.Substring(startIndex);
-            amontStr = amontStr.Substring(0, startIndex);
+            string group = amountStr.Substring(startIndex);
+            amountStr = amountStr.Substring(0, startIndex);
             if (string.IsNullOrEmpty(str))
             {
-                str = temp;
+                str = group;
             }
             else
             {
-                str = temp + "," + str;
+                str = group + "," + str;
             }
         }
         return amount < 0 ? "-" + str : str;
@@ -342,7 +341,6 @@ public class Tools
         }
         if(money >= 1000000)
         {
-            float temp = (float)money / (float)1000000;
             // Amounts of a million or more are passed in thousands. For example, 1,250,000 becomes
             // 1250, which shows as "1.25M".
             str = GetFormatInt((int)(money/1000)) + "M";
@@ -389,8 +387,7 @@ public class Tools
     public static int GetCurrentTimeStamp()
     {
         // Seconds since the epoch as local time, which fits in an int only until 2038.
-        int currentstamp = (int)(System.DateTime.Now - System.TimeZone.CurrentTimeZone.ToLocalTime(new System.DateTime(1970, 1, 1))).TotalSeconds;
-        return currentstamp;
+        return (int)(System.DateTime.Now - System.TimeZone.CurrentTimeZone.ToLocalTime(new System.DateTime(1970, 1, 1))).TotalSeconds;
     }
 
     public static void SaveFile(string path, string content)
@@ -409,9 +406,9 @@ public class Tools
         return fi.Exists;
     }
 
-    public static string ReadFile(string path, bool isPerpersistent = false)
+    public static string ReadFile(string path, bool isPersistent = false)
     {
-        if (isPerpersistent)
+        if (isPersistent)
         {
             path = "file://" + path;
         }
