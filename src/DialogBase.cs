@@ -26,11 +26,11 @@ public class DialogBase : MonoBehaviour
     void Start()
     {
         btnClose.onClick.AddListener(OnClickClose);
-        Button BtnBack = GetComponent<Button>();
+        Button btnBack = GetComponent<Button>();
         // Back-to-close only applies when this dialog's root also carries a Button.
-        if (BtnBack)
+        if (btnBack)
         {
-            BtnBack.onClick.AddListener(OnClickBack);
+            btnBack.onClick.AddListener(OnClickBack);
         }
         Singleton<DialogManager>.Instance.CheckStop();
     }

@@ -125,7 +125,6 @@ public class DialogBet : Singleton<DialogBet>
     private void InitBetArea()
     {
         int id = 1;
-        List<int> IDList = Singleton<BettingManager>.Instance.BetList;
         // Ids 1 to 50 run row by row, so id = j * 5 + i + 1. For example, row j = 2, column i = 3
         // gets 14.
         for (int j = 0; j < 10; j++)
@@ -149,13 +148,13 @@ public class DialogBet : Singleton<DialogBet>
     }
 
 
-    private void InitBetArea(BetArea Proty, Vector3 offset, int id)
+    private void InitBetArea(BetArea proty, Vector3 offset, int id)
     {
-        BetArea area = Instantiate(Proty, BetAreaParent);
+        BetArea area = Instantiate(proty, BetAreaParent);
         area.gameObject.SetActive(true);
         // Offsets are in 1080 reference units and are scaled to the screen. At a factor of 2,
         // X_DIS 162.5 moves each column 325.
-        area.transform.position = Proty.transform.position + offset * Tools.GetScreenScaleTo1080();
+        area.transform.position = proty.transform.position + offset * Tools.GetScreenScaleTo1080();
         area.InitWithID(id);
         // Spots that already hold a bet start with SetStatus(false).
         if (Singleton<BettingManager>.Instance.BetList.Contains(id))
@@ -168,10 +167,10 @@ public class DialogBet : Singleton<DialogBet>
 
     private void UpdateLastWin()
     {
-        int flag = Singleton<BettingManager>.Instance.LastWin;
-        txtLastWin.text = flag.ToString();
+        int lastWin = Singleton<BettingManager>.Instance.LastWin;
+        txtLastWin.text = lastWin.ToString();
         // Zero counts as a win. The outline takes the same color at half alpha.
-        Color color = flag >= 0 ? ColorWin : ColorLose;
+        Color color = lastWin >= 0 ? ColorWin : ColorLose;
         txtLastWin.color = color;
         color.a = 0.5f;
         txtLastWin.GetComponent<Outline>().effectColor = color;
@@ -192,13 +191,13 @@ public class DialogBet : Singleton<DialogBet>
 
     private void UpdateBetArea()
     {
-        List<int> IDList = Singleton<BettingManager>.Instance.BetList;
+        List<int> betList = Singleton<BettingManager>.Instance.BetList;
         // Slot i shows the i-th bet id, or 0 (shown as "?") when there are fewer bets than slots.
         for (int i = 0; i < Lockeds.Length; i++)
         {
-            if (i < IDList.Count)
+            if (i < betList.Count)
             {
-                Lockeds[i].SetPos(IDList[i]);
+                Lockeds[i].SetPos(betList[i]);
             }
             else
             {
@@ -209,12 +208,12 @@ public class DialogBet : Singleton<DialogBet>
 
     private void CheckBetAreaStatus()
     {
-        int CurPos = Singleton<BettingManager>.Instance.CurBetPosition;
+        int curPos = Singleton<BettingManager>.Instance.CurBetPosition;
         for (int i = 0; i < Lockeds.Length; i++)
         {
-            // The first CurBetPosition slots are unlocked. For example, CurPos 2 unlocks slots 0
+            // The first CurBetPosition slots are unlocked. For example, curPos 2 unlocks slots 0
             // and 1 and locks the rest.
-            if (i < CurPos)
+            if (i < curPos)
             {
                 Lockeds[i].Unlock();
             }
@@ -242,13 +241,13 @@ public class DialogBet : Singleton<DialogBet>
         // element is placed first under HistoryParent.
         foreach (GameObject item in HistoryList)
         {
-            Destroy(item.gameObject);
+            Destroy(item);
         }
         HistoryList.Clear();
-        List<int> History = Singleton<BettingManager>.Instance.GetHistory();
-        for (int i = History.Count - 1;i>=0;i--)
+        List<int> history = Singleton<BettingManager>.Instance.GetHistory();
+        for (int i = history.Count - 1;i>=0;i--)
         {
-            int value = History[i];
+            int value = history[i];
             GameObject item = Instantiate(HistoryProty, HistoryParent);
             item.SetActive(true);
             item.GetComponentInChildren<Text>().text = value.ToString();

@@ -82,7 +82,7 @@ public class DialogProcessing : Singleton<DialogProcessing>
         {
             Singleton<BGMManager>.Instance.PlayBGM(BGMType.Research);
             PanelMake.SetActive(true);
-            InitMarking();
+            InitMaking();
         } else if (type == ProcessingType.Researching || type == ProcessingType.Trainning)
         {
             Singleton<BGMManager>.Instance.PlayBGM(BGMType.Tranning);
@@ -160,21 +160,21 @@ public class DialogProcessing : Singleton<DialogProcessing>
     void UpdateProgress()
     {
         // Clamped to 1 so the bar never overfills; for example 45 of 30 seconds shows 100%.
-        float mPercent = mCurrentTime / mTotalTime;
-        mPercent = mPercent < 1 ? mPercent : 1;
-        ImgProgress.fillAmount = mPercent;
+        float percent = mCurrentTime / mTotalTime;
+        percent = percent < 1 ? percent : 1;
+        ImgProgress.fillAmount = percent;
 
         // Truncated, so 99.9% reads 99% until it is complete.
-        int mProgress = (int)(mPercent * 100);
-        txtProgress.text = mProgress + "%";
+        int progress = (int)(percent * 100);
+        txtProgress.text = progress + "%";
         // Reaching 100% finishes the screen from the progress update itself.
-        if (mPercent == 1)
+        if (percent == 1)
         {
             Finish();
         }
     }
 
-    void InitMarking()
+    void InitMaking()
     {
         bool isChn = Singleton<ConfigSaveFile>.Instance.IsChinese;
         GameDevelop info = Singleton<PlayerData>.Instance.CurrentDevGame;

@@ -65,10 +65,10 @@ public class DialogRaiseNew : MonoBehaviour
 
     private void InitEmployees()
     {
-        List<Stuff> empolyees = Singleton<PlayerData>.Instance.CurrentData.stuffList;
+        List<Stuff> employees = Singleton<PlayerData>.Instance.CurrentData.stuffList;
         // The cards are filled before RaiseEmployee runs. Moving the raise above this loop changes
         // what InitWithInfo is given when it runs.
-        foreach (Stuff emp in empolyees)
+        foreach (Stuff emp in employees)
         {
             EmpolyeeProty newEmp = Instantiate(EmployeeProty, EmployeeParent.transform);
             newEmp.gameObject.SetActive(true);
@@ -79,7 +79,7 @@ public class DialogRaiseNew : MonoBehaviour
         Singleton<PlayerData>.Instance.RaiseEmployee();
 
         // An empty staff list still resizes the parent, with a count of 0.
-        StartCoroutine(UpdateSize(empolyees.Count));
+        StartCoroutine(UpdateSize(employees.Count));
     }
 
     IEnumerator UpdateSize(int count)

@@ -7,13 +7,13 @@ using UnityEngine.UI;
 /// </summary>
 public class GrayButton : MonoBehaviour
 {
-    Material GaryMaterial;
+    Material GrayMaterial;
     Material NormalMaterial;
     Image BtnImage;
 
     void Awake()
     {
-        GaryMaterial = new Material(Shader.Find("Custom/Gray"));
+        GrayMaterial = new Material(Shader.Find("Custom/Gray"));
         NormalMaterial = new Material(Shader.Find("Sprites/Default"));
         BtnImage = GetComponent<Image>();
     }
@@ -28,7 +28,7 @@ public class GrayButton : MonoBehaviour
         set
         {
             GetComponent<Button>().interactable = value;
-            BtnImage.material = value ? NormalMaterial : GaryMaterial;
+            BtnImage.material = value ? NormalMaterial : GrayMaterial;
         }
     }
 }

@@ -145,17 +145,17 @@ public class PlayerFileManager : Singleton<PlayerFileManager>
     {
         // Picks the living slot played most recently by lastPlayTime. If every slot is dead it
         // falls back to id 0, so callers should check IsPlayerFileExist first.
-        int lastestID = 0;
-        int lastestTime = int.MinValue;
+        int latestID = 0;
+        int latestTime = int.MinValue;
         foreach(var info in mIndexData.data)
         {
-            if (!info.isDead && info.lastPlayTime >= lastestTime)
+            if (!info.isDead && info.lastPlayTime >= latestTime)
             {
-                lastestID = info.fileID;
-                lastestTime = info.lastPlayTime;
+                latestID = info.fileID;
+                latestTime = info.lastPlayTime;
             }
         }
-        CreatePlayerData(lastestID);
+        CreatePlayerData(latestID);
     }
 
     /// <summary>
