@@ -44,8 +44,6 @@ public class DialogBankrupt : MonoBehaviour
 
     private void InitUI()
     {
-        var referTime = Singleton<PlayerData>.Instance.BankruptCount;
-
         btnBankrupt.onClick.AddListener(OnClickBankrupt);
         btnPurchase.onClick.AddListener(OnClickPurchase);
         btnLoan.onClick.AddListener(OnClickLoan);

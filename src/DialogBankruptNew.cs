@@ -68,8 +68,6 @@ public class DialogBankruptNew : Singleton<DialogBankruptNew>
 
     private void InitUI()
     {
-        var referTime = Singleton<PlayerData>.Instance.BankruptCount;
-
         btnLoan.onClick.AddListener(OnClickLoan);
         btnPurchase.onClick.AddListener(OnClickPurchase);
         btnBankrupt.onClick.AddListener(OnClickBankrupt);
@@ -88,10 +86,8 @@ public class DialogBankruptNew : Singleton<DialogBankruptNew>
         // panel up 80, in world-space position.
         if (LoanInfo == null) {
             PanelLoan.SetActive(false);
-            var tmp = PanelPurchase.GetComponent<RectTransform>();
-            tmp.position += new Vector3(0, 150);
-            var tmp2 = PanelBankrupt.GetComponent<RectTransform>();
-            tmp2.position += new Vector3(0, 80);
+            PanelPurchase.GetComponent<RectTransform>().position += new Vector3(0, 150);
+            PanelBankrupt.GetComponent<RectTransform>().position += new Vector3(0, 80);
         }
         else
         {
@@ -152,10 +148,10 @@ public class DialogBankruptNew : Singleton<DialogBankruptNew>
         txtBankrupt.text = isChinese ? "破产!" : "Bankrupt!";
         txtBankruptBtn.text = isChinese ? "破产并重新开始" : "Bankrupt and start again";
         txtBankruptBtn.fontSize = isChinese ? 36 : 28;
-        var BankruptImg = Singleton<PlayerData>.Instance.CurrentData.isMale ? Male : Female;
-        ImgBankrupt.sprite = BankruptImg;
+        var bankruptImg = Singleton<PlayerData>.Instance.CurrentData.isMale ? Male : Female;
+        ImgBankrupt.sprite = bankruptImg;
         // Sized to the chosen sprite's own rect, so male and female images keep their native size.
-        ImgBankrupt.GetComponent<RectTransform>().sizeDelta = BankruptImg.rect.size;
+        ImgBankrupt.GetComponent<RectTransform>().sizeDelta = bankruptImg.rect.size;
     }
 
     private void OnClickBankrupt()

@@ -25,8 +25,7 @@ public class RandomNumber : MonoBehaviour
         while (count-- > 0)
         {
             yield return new WaitForSeconds(0.1f);
-            int temp = Random.Range(0, 10);
-            txtUI.text = temp.ToString();
+            txtUI.text = Random.Range(0, 10).ToString();
         }
         txtUI.text = number.ToString();
     }

@@ -27,9 +27,8 @@ public class SpecialText : MonoBehaviour
             // keeps the original colour.
             if (value.Contains("color=#"))
             {
-                string str = value.Substring(value.IndexOf("color") + 7, 6);
-                string temp = value.Replace(str, "000000");
-                txtParent.text = temp;
+                string colorCode = value.Substring(value.IndexOf("color") + 7, 6);
+                txtParent.text = value.Replace(colorCode, "000000");
                 txtSon.text = value;
             }
             else

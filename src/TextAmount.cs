@@ -23,10 +23,10 @@ public class TextAmount : MonoBehaviour
         long distance = amount - _amount;
         // Integer division drops the remainder, for example 105/20 = 5. The final assignment to
         // end corrects the total.
-        long PerDis = (long)distance / ChangeTimes;
+        long perDis = distance / ChangeTimes;
         // A roll still running is stopped; the new one goes on from the amount shown.
         StopAllCoroutines();
-        StartCoroutine(ShowChanges(PerDis, amount));
+        StartCoroutine(ShowChanges(perDis, amount));
     }
 
     private IEnumerator ShowChanges(long perDis, long end)
