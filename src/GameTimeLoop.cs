@@ -56,7 +56,7 @@ public class GameTimeLoop : Singleton<GameTimeLoop>
             int weeks = time / ConstantData.REAL_TIME_WEEK;
             week = weeks % 4 + 1;
             month = weeks / 4 % 12 + 1;
-            year = weeks / 48 + 1;
+            year = weeks / ConstantData.ONE_YEAR_TIME + 1;
         }
     }
 }
