@@ -1,5 +1,5 @@
 // Plays the engine's part at run time: passes the user's commands on as calls, clicks, typing,
-// drags and frames, and shows the active objects as text. See README and shared ENGINE.md.
+// drags and frames, and shows the active objects as text. See README.
 using System;
 using System.Collections.Generic;
 using System.Globalization;

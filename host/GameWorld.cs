@@ -1,5 +1,5 @@
 // Plays the engine's part at run time: builds what the scenes and prefabs would hold (one short table),
-// and starts the game in the title scene. See README and shared ENGINE.md.
+// and starts the game in the title scene. See README.
 using System;
 using System.Linq;
 using System.Reflection;
