@@ -121,16 +121,16 @@ public class DialogSetting : MonoBehaviour
     /// </summary>
     private void OnClickEffect()
     {
-        bool isON = btnEffect.GetComponent<SwitchButton>().isButtonOn;
+        bool isOn = btnEffect.GetComponent<SwitchButton>().isButtonOn;
 
-        Singleton<ConfigSaveFile>.Instance.IsAudioOn = !isON;
+        Singleton<ConfigSaveFile>.Instance.IsAudioOn = !isOn;
     }
 
     private void OnClickMusic()
     {
-        bool isON = btnMusic.GetComponent<SwitchButton>().isButtonOn;
+        bool isOn = btnMusic.GetComponent<SwitchButton>().isButtonOn;
 
-        Singleton<ConfigSaveFile>.Instance.IsMusicOn = !isON;
+        Singleton<ConfigSaveFile>.Instance.IsMusicOn = !isOn;
     }
 
     private void OnClickCN()

@@ -330,10 +330,10 @@ public class PlayerData : Singleton<PlayerData>
     /// <returns>本月员工总工资</returns>
     public int GetStuffPayment(bool withMonth = false)
     {
-        int TotalSalary = 0;
+        int totalSalary = 0;
         for(int i = 0; i < CurrentData.stuffList.Count; i++)
         {
-            TotalSalary += CurrentData.stuffList[i].Salary;
+            totalSalary += CurrentData.stuffList[i].Salary;
             // With withMonth set, each staff member's workMonth also goes up, but nothing is saved
             // here. The caller must save, or the months are lost on reload.
             if (withMonth)
@@ -341,7 +341,7 @@ public class PlayerData : Singleton<PlayerData>
                 CurrentData.stuffList[i].workMonth++;
             }
         }
-        return TotalSalary;
+        return totalSalary;
     }
     /// <summary>
     /// 提升员工薪资
@@ -789,11 +789,11 @@ public class PlayerData : Singleton<PlayerData>
                 // Throws if trainID is not in trainDict. If the staff member was fired meanwhile,
                 // the loop finds nobody and the training is simply cleared.
                 var trainInfo = Singleton<TrainningManager>.Instance.trainDict[info.trainID];
-                var traininList = stuffInfo.Train;
+                var trainList = stuffInfo.Train;
                 // Only the level for this training type is stored. The list is assigned back
                 // because Train may return a copy.
-                traininList[(int)trainInfo.mType] = trainInfo.level;
-                stuffInfo.Train = traininList;
+                trainList[(int)trainInfo.mType] = trainInfo.level;
+                stuffInfo.Train = trainList;
                 stuffInfo.codeAbility += trainInfo.codeAbUp;
                 stuffInfo.artAbility += trainInfo.artAbUp;
                 stuffInfo.designAbility += trainInfo.designAbUp;
