@@ -122,8 +122,8 @@ public class PlayerData : Singleton<PlayerData>
         }
 
         Singleton<GameTimeLoop>.Instance.StartWithTime(CurrentData.currentTime);
-        // The first save is delayed a tenth of a second, presumably so the time loop and the
-        // spawned managers are ready before SavePlayerFile reads them.
+        // The first save is delayed a tenth of a second, so the time loop and the spawned
+        // managers are ready before SavePlayerFile reads them.
         StartCoroutine(SaveFileWithTime());
     }
 
